@@ -14,7 +14,7 @@ namespace Cybelio.Common
 
         /// <summary>
         /// Logs at Error with the exception attached. With a debugger attached, it also echoes the
-        /// message to the debugger and breaks. This overload does not consult DisableDebugBreak.
+        /// message to the debugger and breaks.
         /// </summary>
         public static void LogException(ILog log,Exception exc, MethodBase method)
         {
@@ -22,7 +22,7 @@ namespace Cybelio.Common
             string message = exc.Message;
             string text = string.Format("Exception in {0} - {1}", methodName, message);
             log.Error(text, exc);
-            if (Debugger.IsAttached)
+            if (Debugger.IsAttached && !DisableDebugBreak)
             {
                 Debugger.Log(1, "Exception", text);
                 Debugger.Break();
