@@ -18,9 +18,7 @@ namespace Cybelio.Common
         /// </summary>
         public static void LogException(ILog log,Exception exc, MethodBase method)
         {
-            string methodName = method.ToString();
-            string message = exc.Message;
-            string text = string.Format("Exception in {0} - {1}", methodName, message);
+            string text = string.Format("Exception in {0} - {1}", method.ToString(), exc.Message);
             log.Error(text, exc);
             if (Debugger.IsAttached && !DisableDebugBreak)
             {
@@ -30,13 +28,11 @@ namespace Cybelio.Common
         }
         public static void LogException(ILog log, Exception exc, MethodBase method, string format, params string[] args)
         {
-            string methodName = method.ToString();
-            string message = exc.Message;
             // Throws FormatException if format refers to more arguments than args holds. For
             // example, "id={0}" with "7" gives "id=7".
             string details = string.Format(format, args);
             // Produces "Exception in Void Save() - msg", then a newline, then the details.
-            string text = string.Format("Exception in {0} - {1} {2} {3}", methodName, message, Environment.NewLine, details);
+            string text = string.Format("Exception in {0} - {1} {2} {3}", method.ToString(), exc.Message, Environment.NewLine, details);
             log.Error(text, exc);
             if (Debugger.IsAttached && !DisableDebugBreak)
             {
@@ -106,15 +102,11 @@ namespace Cybelio.Common
                     // With false, no collection is forced, so the figure includes garbage not yet
                     // collected. It is comparable between calls only roughly.
                     long totalMemory = GC.GetTotalMemory(false);
-                    string methodName = method.ToString();
-                    string message = string.Format("Entering {0} - Allocated {1}", methodName, totalMemory);
-                    log.Debug(message);
+                    log.Debug(string.Format("Entering {0} - Allocated {1}", method.ToString(), totalMemory));
                 }
                 else
                 {
-                    string methodName = method.ToString();
-                    string message = string.Format("Entering {0}", methodName);
-                    log.Debug(message);
+                    log.Debug(string.Format("Entering {0}", method.ToString()));
                 }
             }
         }
@@ -125,15 +117,11 @@ namespace Cybelio.Common
                 if (EnableMemoryTracking)
                 {
                     long totalMemory = GC.GetTotalMemory(false);
-                    string methodName = method.ToString();
-                    string message = string.Format("Leaving {0} - Allocated {1}", methodName, totalMemory);
-                    log.Debug(message);
+                    log.Debug(string.Format("Leaving {0} - Allocated {1}", method.ToString(), totalMemory));
                 }
                 else
                 {
-                    string methodName = method.ToString();
-                    string message = string.Format("Leaving {0}", methodName);
-                    log.Debug(message);
+                    log.Debug(string.Format("Leaving {0}", method.ToString()));
                 }
             }
         }
