@@ -14,9 +14,7 @@ namespace Cybelio.Common.IO
         {
             // ReadBytes returns fewer than 16 bytes at end of stream, and the Guid constructor
             // then throws ArgumentException.
-            byte[] buffer = reader.ReadBytes(16);
-            Guid result = new Guid(buffer);
-            return result;            
+            return new Guid(reader.ReadBytes(16));
         }
         public static byte? ReadNullableByte(this BinaryReader reader)
         {
@@ -48,7 +46,7 @@ namespace Cybelio.Common.IO
             if (hasValue == 1)
             {
                 // Any non-zero byte reads as true, although the writer only emits 0 or 1.
-                result = reader.ReadByte() == 0 ? false : true;
+                result = reader.ReadByte() != 0;
             }
             return result;
         }

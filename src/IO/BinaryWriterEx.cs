@@ -14,8 +14,7 @@ namespace Cybelio.Common.IO
         {
             // ToByteArray gives 16 bytes. Write(byte[]) adds no length prefix, so the reader must
             // ask for exactly 16.
-            byte[] buffer = value.ToByteArray();
-            writer.Write(buffer);            
+            writer.Write(value.ToByteArray());
         }
         public static void WriteNullable(this BinaryWriter writer, byte? value)
         {
